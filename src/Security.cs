@@ -214,7 +214,7 @@ namespace PelteTra
             [return: MarshalAs(UnmanagedType.U1)]
             get { return _marginal; }
             [param: MarshalAs(UnmanagedType.U1)]
-            set { _marginal = @value; }
+            set { _marginal = value; }
         }
         public Single lot_size
         {
@@ -249,82 +249,82 @@ namespace PelteTra
         public Double leverageBuy
         {
             get { return _leverageBuy; }
-            set { _leverageBuy = @value; }
+            set { _leverageBuy = value; }
         }
         public Double leverageSell
         {
             get { return _leverageSell; }
-            set { _leverageSell = @value; }
+            set { _leverageSell = value; }
         }
         public Char secTypeId
         {
             [return: MarshalAs(UnmanagedType.U2)]
             get { return _secTypeId; }
             [param: MarshalAs(UnmanagedType.U2)]
-            set { _secTypeId = @value; }
+            set { _secTypeId = value; }
         }
         public Int32 matrixid
         {
             get { return _matrixid; }
-            set { _matrixid = @value; }
+            set { _matrixid = value; }
         }
         public Int32 parentid
         {
             get { return _parentid; }
-            set { _parentid = @value; }
+            set { _parentid = value; }
         }
         public Int32 groupid
         {
             get { return _groupid; }
-            set { _groupid = @value; }
+            set { _groupid = value; }
         }
 
         public Int32 fsInstTerm
         {
             get { return _fsInstTerm; }
-            set { _fsInstTerm = @value; }
+            set { _fsInstTerm = value; }
         }
         public Double discount
         {
             get { return _discount; }
-            set { _discount = @value; }
+            set { _discount = value; }
         }
 
         public Double correlation
         {
             get { return _correlation; }
-            set { _correlation = @value; }
+            set { _correlation = value; }
         }
 
         public Double group_correlation
         {
             get { return _group_correlation; }
-            set { _group_correlation = @value; }
+            set { _group_correlation = value; }
         }
 
         public Int32 curr_base
         {
             get { return _curr_base; }
-            set { _curr_base = @value; }
+            set { _curr_base = value; }
         }
 
         public Int32 curr_settl
         {
             get { return _curr_settl; }
-            set { _curr_settl = @value; }
+            set { _curr_settl = value; }
         }
 
         public Int32 id_source_settl
         {
             get { return _id_source_settl; }
-            set { _id_source_settl = @value; }
+            set { _id_source_settl = value; }
         }
         public Char secGrp
         {
             [return: MarshalAs(UnmanagedType.U2)]
             get { return _secGrp; }
             [param: MarshalAs(UnmanagedType.U2)]
-            set { _secGrp = @value; }
+            set { _secGrp = value; }
         }
         public int decimals
         {
