@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace PelteTra
@@ -387,7 +386,7 @@ namespace PelteTra
                 return (Int32)(amount / this.lot_size);
             else if (m_IsStock || m_IsBond)
                 return amount / this.lot_size;
-            return (Double)amount;
+            return amount;
         }
         /// <summary>
         /// The inverse of GetAmountFromPapers, except that TMS amounts pass through unchanged.
@@ -395,10 +394,10 @@ namespace PelteTra
         public Double GetAmountFromLots(Double amount)
         {
             if (m_IsTMS)
-                return (Double)amount;
+                return amount;
             else if (m_IsStock || m_IsBond)
                 return this.lot_size * amount;
-            return (Double)amount;
+            return amount;
         }
 
         /// <summary>
@@ -515,8 +514,8 @@ namespace PelteTra
             else if (this._exchange_name.Equals("RTS_FUT") || this._exchange_name.Equals("CME"))
             {
                 this.m_IsForward = true;
-                this.m_IsFutures = (this._security_type == "FUT" || this._security_type == "FFICSX") ? true : false;
-                this.m_IsOption = (this._security_type == "OPT" || this._security_type == "OPTM") ? true : false;
+                this.m_IsFutures = this._security_type == "FUT" || this._security_type == "FFICSX";
+                this.m_IsOption = this._security_type == "OPT" || this._security_type == "OPTM";
                 // The point value per price step. A step of zero gives infinity or NaN.
                 this.m_RealPunkt = this._punkt / this._step;
                 this.m_RealLotSize = 1;
