@@ -416,15 +416,12 @@ namespace PelteTra
                     // Leverage is floored at 2, so the exponent is at most 2. For example, with
                     // lev=2 and rate 0.1, long = 1-0.9^2 = 0.19 and short = 1.1^2-1 = 0.21.
                     Double dis = 4.0 / Math.Max(2.0, lev);
-                    Double l = 1.0 - Math.Pow(1.0 - dc, dis);
-                    dsc_l = l;
-                    Double s;
+                    dsc_l = 1.0 - Math.Pow(1.0 - dc, dis);
                     // At a leverage of 4 or more, the short discount equals the long one.
                     if (Math.Max(2.0, lev) >= 4.0)
-                        s = l;
+                        dsc_s = dsc_l;
                     else
-                        s = Math.Pow(dc + 1.0, dis) - 1.0;
-                    dsc_s = s;
+                        dsc_s = Math.Pow(dc + 1.0, dis) - 1.0;
                 }
             }
             else

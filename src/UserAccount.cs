@@ -78,8 +78,7 @@ namespace PelteTra
 
         static UserAccount()
         {
-            UAC uac = new UAC();
-            Comparer = uac;
+            Comparer = new UAC();
         }
     }
 }
