@@ -408,20 +408,20 @@ namespace PelteTra
         {
             dsc_l = 1.0;
             dsc_s = 1.0;
-            Double dc = this.strike;
+            Double rate = this.strike;
             if (!m_IsCETS && !m_IsTMS)
             {
-                if (dc > 0.0 && dc <= 1.0)
+                if (rate > 0.0 && rate <= 1.0)
                 {
                     // Leverage is floored at 2, so the exponent is at most 2. For example, with
                     // lev=2 and rate 0.1, long = 1-0.9^2 = 0.19 and short = 1.1^2-1 = 0.21.
-                    Double dis = 4.0 / Math.Max(2.0, lev);
-                    dsc_l = 1.0 - Math.Pow(1.0 - dc, dis);
+                    Double exponent = 4.0 / Math.Max(2.0, lev);
+                    dsc_l = 1.0 - Math.Pow(1.0 - rate, exponent);
                     // At a leverage of 4 or more, the short discount equals the long one.
                     if (Math.Max(2.0, lev) >= 4.0)
                         dsc_s = dsc_l;
                     else
-                        dsc_s = Math.Pow(dc + 1.0, dis) - 1.0;
+                        dsc_s = Math.Pow(rate + 1.0, exponent) - 1.0;
                 }
             }
             else
@@ -440,22 +440,22 @@ namespace PelteTra
         /// </summary>
         public Double CalcDiscount(Double lev, Int32 b_s)
         {
-            Double di = 1.0;
-            Double d = 1.0;
-            Double dc = this.strike;
+            Double dsc_l = 1.0;
+            Double dsc_s = 1.0;
+            Double rate = this.strike;
             Double lev2 = Math.Max(2.0, lev);
             if (!m_IsCETS && !m_IsTMS)
             {
-                if (dc > 0.0 && dc <= 1.0)
+                if (rate > 0.0 && rate <= 1.0)
                 {
-                    Double dis = 4.0 / lev2;
-                    di = 1.0 - Math.Pow(1.0 - dc, dis);
+                    Double exponent = 4.0 / lev2;
+                    dsc_l = 1.0 - Math.Pow(1.0 - rate, exponent);
                     if (lev2 >= 4.0)
-                        d = di;
+                        dsc_s = dsc_l;
                     else
-                        d = Math.Pow(dc + 1.0, dis) - 1.0;
+                        dsc_s = Math.Pow(rate + 1.0, exponent) - 1.0;
                 }
-                return b_s == 2 ? d : di;
+                return b_s == 2 ? dsc_s : dsc_l;
             }
             else
             {
